@@ -167,7 +167,7 @@ namespace ButtonListClass
                         foreach (TouchLocation touchLocation in touchCollection)
                         {
                             Vector2 TL = touchLocation.Position;
-                            if (touchLocation.State == TouchLocationState.Released)
+                            if (touchLocation.State == TouchLocationState.Moved)
                             {
                                 // The hit area is the pressed texture's size widened by the
                                 // extras, with strict edges. For example, position (100,50), a
@@ -178,9 +178,9 @@ namespace ButtonListClass
                                     buttons[i].buttonState = true;
                                 }
                             }
-                            // A moving touch inside the area returns true and clears the pressed
+                            // A touch released inside the area returns true and clears the pressed
                             // flag, so the pressed image is not drawn for that frame.
-                            if (touchLocation.State == TouchLocationState.Moved)
+                            if (touchLocation.State == TouchLocationState.Released)
                             {
                                 if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
                                 {
@@ -211,14 +211,14 @@ namespace ButtonListClass
                         // on this button is ignored.
                         TouchLocation touchLocation = touchCollection[0];
                         Vector2 TL = touchLocation.Position;
-                        if (touchLocation.State == TouchLocationState.Released)
+                        if (touchLocation.State == TouchLocationState.Moved)
                         {
                             if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
                             {
                                 buttons[i].buttonState = true;
                             }
                         }
-                        if (touchLocation.State == TouchLocationState.Moved)
+                        if (touchLocation.State == TouchLocationState.Released)
                         {
                             if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
                             {
@@ -237,7 +237,7 @@ namespace ButtonListClass
         }
 
         /// <summary>
-        /// This returns true when a touch is released inside the area, marks the button pressed and
+        /// This returns true while a touch moves inside the area, marks the button pressed and
         /// remembers that touch's Id.
         /// </summary>
         public static bool MovedButton(string buttonName)
@@ -251,7 +251,7 @@ namespace ButtonListClass
                         foreach (TouchLocation touchLocation in touchCollection)
                         {
                             Vector2 TL = touchLocation.Position;
-                            if (touchLocation.State == TouchLocationState.Released)
+                            if (touchLocation.State == TouchLocationState.Moved)
                             {
                                 if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
                                 {

@@ -1,5 +1,6 @@
 using Scoreloop.CoreSocial.API;
 using Scoreloop.CoreSocial.API.Model;
+using Range = Scoreloop.CoreSocial.API.Model.Range;
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.GamerServices;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Media;
 using FarseerPhysics.Common;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.SamplesFramework;
@@ -10,10 +9,8 @@ using Microsoft.Xna.Framework.Graphics;
 using FarseerPhysics.Dynamics.Contacts;
 using System.Windows;
 using Bomberman_vs.Zombies.GameEngine;
-using Scoreloop.CoreSocial.UI;
-using Scoreloop.CoreSocial.UI.Drawable;
 using ScoreLoopFramework;
-using Bomberman_vs.Zombies.BomberGameScreen;
+using static Bomberman_vs.Zombies.GameEngine.BomberGameScreen;
 using SoundSwitcherClass;
 
 

@@ -102,7 +102,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                 && GamePredefinitions.Bomb_Cur_Count < GamePredefinitions.Bomb_Max_Count)
                 //проверка для бомбермана. выполнил условия для нового состояния
             {
-                if (BomberGameScreen.BomberSprite.objectState == ObjectState.Normal
+                if (BomberGameScreen.BomberSprite.objectState == ObjectState.Live
                     || BomberGameScreen.BomberSprite.objectState == ObjectState.GodMode)
                 {
 
@@ -183,6 +183,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                                  boom_center_texture, _this_grid.Position, new Vector2(1.1f, 1.1f), BodyType.Dynamic, "none", true, 0f, 0f,
                                  new Vector2(0, boom_center_texture[0].Height / 6.5f), Category.Cat3, Category.Cat2);
 
+            tmp_sprite_blow_center.GridPosition = _GridPosition;
             anim_monsters.Add(tmp_sprite_blow_center);
             tmp_sprite_blow_center.collisionBodyID.Add(blowID);
 
@@ -205,6 +206,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                                  i < GamePredefinitions.Bomb_Blow_Radius - 1 ? boom_horiz_texture : boom_l_end_texture, tmp_vector, new Vector2(1.1f, 1.1f), BodyType.Dynamic, "none", true, 0f, 0f,
                                  new Vector2(0, boom_horiz_texture[0].Height / 6.5f), Category.Cat3, Category.Cat2);
 
+                tmp_sprite_blow_left.GridPosition = _GridPosition;
                 anim_monsters.Add(tmp_sprite_blow_left);
                 tmp_sprite_blow_left.collisionBodyID.Add(blowID);
 
@@ -225,6 +227,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                                  i < GamePredefinitions.Bomb_Blow_Radius - 1 ? boom_horiz_texture : boom_r_end_texture, tmp_vector, new Vector2(1.1f, 1.1f), BodyType.Dynamic, "none", true, 0f, 0f,
                                  new Vector2(0, boom_horiz_texture[0].Height / 6.5f), Category.Cat3, Category.Cat2);
 
+                tmp_sprite_blow_right.GridPosition = _GridPosition;
                 anim_monsters.Add(tmp_sprite_blow_right);
                 tmp_sprite_blow_right.collisionBodyID.Add(blowID);
 
@@ -246,6 +249,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                 AnimatedSprite tmp_sprite_blow_bottom = GetAnimatedSprite(SpriteType.Bomb_Blow, kvadr,
                                  i < GamePredefinitions.Bomb_Blow_Radius - 1 ? boom_vert_texture : boom_b_end_texture, tmp_vector, new Vector2(1.1f, 1.1f), BodyType.Dynamic, "none", true, 0f, 0f,
                                  new Vector2(0, boom_vert_texture[0].Height / 6.5f), Category.Cat3, Category.Cat2);
+                tmp_sprite_blow_bottom.GridPosition = _GridPosition;
                 anim_monsters.Add(tmp_sprite_blow_bottom);
                 tmp_sprite_blow_bottom.collisionBodyID.Add(blowID);
 
@@ -266,6 +270,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                                  i < GamePredefinitions.Bomb_Blow_Radius - 1 ? boom_vert_texture : boom_t_end_texture, tmp_vector, new Vector2(1.1f, 1.1f), BodyType.Dynamic, "none", true, 0f, 0f,
                                  new Vector2(0, boom_vert_texture[0].Height / 6.5f), Category.Cat3, Category.Cat2);
 
+                tmp_sprite_blow_top.GridPosition = _GridPosition;
                 anim_monsters.Add(tmp_sprite_blow_top);
                 tmp_sprite_blow_top.collisionBodyID.Add(blowID);
 

@@ -1,11 +1,7 @@
 using FarseerPhysics;
-using FarseerPhysics.Collision;
-using FarseerPhysics.Collision.Shapes;
 using FarseerPhysics.Common;
-using FarseerPhysics.DebugViewXNA;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Dynamics.Contacts;
-using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics.Factories;
 using FarseerPhysics.SamplesFramework;
 using Microsoft.Xna.Framework;
@@ -13,11 +9,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using Microsoft.Devices;
 
-using FarseerPhysics.DebugView;
-using Bomberman_vs.Zombies.Network;
-using Microsoft.Phone.Controls;
 using System.IO.IsolatedStorage;
 namespace Bomberman_vs.Zombies.GameEngine
 {
@@ -552,7 +544,7 @@ namespace Bomberman_vs.Zombies.GameEngine
             boom_r_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_r_0012"));
 
             // The t end list still holds twelve entries, the same count as the other end lists.
-            boom_t_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_t_0002"));
+            boom_t_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_t_0001"));
             boom_t_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_t_0002"));
             boom_t_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_t_0003"));
             boom_t_end_texture.Add(Consts.Content.Load<Texture2D>("game/boom/boom_end_t_0004"));

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using FarseerPhysics.Dynamics.Contacts;
-using FarseerPhysics.Dynamics.Joints;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input;
@@ -164,7 +163,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                             case Direction.Right:
                                 h1 = ConvertUnits.ToDisplayUnits(s1.Body.Position.X) + s1.physicTextureSize.X / 2 + (s1.physicTextureSize.Y / 2) / 2;
                                 h2 = ConvertUnits.ToDisplayUnits(s2.Body.Position.X) + s2.physicTextureSize.X / 2 - (s2.physicTextureSize.Y / 1.1f) / 2;
-                                if (h1 < h2 + GamePredefinitions.BomberSpeedBase * 2)
+                                if (h1 < h2 + GamePredefinitions.BomberSpeedCurrent * 2)
                                     s2.BombNewPos(s1.direction);
                                 break;
                             // This mirrors Right: the leading point is behind the centre and the
@@ -225,7 +224,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                             case Direction.Right:
                                 h1 = ConvertUnits.ToDisplayUnits(s2.Body.Position.X) + s2.physicTextureSize.X / 2 + (s2.physicTextureSize.Y / 2) / 2;
                                 h2 = ConvertUnits.ToDisplayUnits(s1.Body.Position.X) + s1.physicTextureSize.X / 2 - (s1.physicTextureSize.Y / 1.1f) / 2;
-                                if(h1<h2+GamePredefinitions.BomberSpeedBase*2)
+                                if(h1<h2+GamePredefinitions.BomberSpeedCurrent*2)
                                     s1.BombNewPos(s2.direction);
                                 break;
                             case Direction.Left:
@@ -331,7 +330,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                     var dir = "";
                     switch (anim.direction)
                     {
-                        case Direction.Down: dir = "left"; break;
+                        case Direction.Down: dir = "down"; break;
                         case Direction.Up: dir = "up"; break;
                         case Direction.Left: dir = "left"; break;
                         case Direction.Right: dir = "right"; break;
@@ -494,7 +493,7 @@ namespace Bomberman_vs.Zombies.GameEngine
 						_stick_direction = Direction.Right;
 						BomberSprite.StartMove(Direction.Right);
 					}
-					else if ((angle >= 225 && angle < 270) || (angle < -45 && angle>-90))
+					else if ((angle >= 225 && angle <= 270) || (angle < -45 && angle >= -90))
 					{
 						_stick_direction = Direction.Down;
 						BomberSprite.StartMove(Direction.Down);

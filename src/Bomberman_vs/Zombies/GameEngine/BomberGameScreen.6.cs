@@ -11,11 +11,8 @@ using FarseerPhysics.Dynamics.Contacts;
 using FarseerPhysics.Factories;
 using FarseerPhysics.SamplesFramework;
 using Bomberman_vs.Zombies.Screens;
-using Samples.Source.ScreenManager;
 
-using Scoreloop.CoreSocial.SC.Client.Context;
 using PM;
-using Scoreloop.CoreSocial.SC.Client.Constants;
 
 #region Changes
 
@@ -118,10 +115,10 @@ namespace Bomberman_vs.Zombies.GameEngine
                     bool was_clicked = false;
 
                     #region Sticks
-                    if(ButtonListClass.ButtonList.MovedButton("Bomb_Put"))
+                    if(ButtonListClass.ButtonList.MovedButton("Bomb_Put_Right"))
                         was_clicked = true;
 
-                    if (ButtonListClass.ButtonList.MovedButton("Bomb_Put"))
+                    if (ButtonListClass.ButtonList.MovedButton("Bomb_Put_Left"))
                         was_clicked = true;
 
                     // The stick counts as used only when both axes are non-zero, so a purely
@@ -796,6 +793,16 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// Overloads that pass boxInsideType "none" and a zero Vector2 to the full
         /// GetAnimatedSprite.
         /// </summary>
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture, Vector2 bodyPosition)
+        {
+            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture, bodyPosition, BodyType.Static, true);
+        }
+
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture, Vector2 bodyPosition, BodyType bodyType, bool isSensor)
+        {
+            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture, bodyPosition, bodyType, isSensor, 0, 0, Category.Cat1, Category.None);
+        }
+
         private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture,
             Vector2 bodyPosition, BodyType bodyType, bool isSensor, float density, float restitution,
             Category CollisionCategory, Category CollideWith)

@@ -38,7 +38,7 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// <summary>
         /// Положение геймпада
         /// </summary>
-        private Direction _stick_direction = Direction.None;
+        private Direction _stick_direction = Direction.Stop;
 
         /// <summary>
         /// Анимированный Бомбермэн

@@ -8,11 +8,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using BRILALIN.ThemingEngine;
-using BRILALIN.SceneManager;
-using BRILALIN.BitmapDrawing;
 
-using Samples.BombermanVsZombies.Common;
 using FarseerPhysics;
 
 namespace Bomberman_vs.Zombies.GameEngine

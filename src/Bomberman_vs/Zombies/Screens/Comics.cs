@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Phone.Shell;
 
 namespace Bomberman_vs.Zombies.Screens
 {
