@@ -3,6 +3,7 @@ using ButtonListClass;
 using Bomberman_vs.Zombies.GameEngine;
 using Bomberman_vs.Zombies.Screens;
 using Microsoft.Phone.Tasks;
+using Microsoft.Phone.Touch;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -125,6 +126,7 @@ namespace Bomberman_vs.Zombies
         protected override void Update(GameTime gameTime)
         {
             Consts.GameTime = gameTime;
+            MouseTouch.Update();
             Consts.TouchCollection = TouchPanel.GetState();
             UpdateScreen();
             base.Update(gameTime);
