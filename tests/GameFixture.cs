@@ -64,6 +64,7 @@ namespace BombermanVsZombies.Tests
         /// </summary>
         public void FinishChangeScreen()
         {
+            Frame();
             for (int i = 0; i < 100 && Consts.ChangeScreenAlpha > 0; i++)
                 Frame();
             Frame();

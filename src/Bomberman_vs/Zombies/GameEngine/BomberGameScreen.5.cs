@@ -296,6 +296,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                     anim.spriteType == SpriteType.Hatch ||
                     anim.spriteType == SpriteType.Key_Bonus ||
                     anim.spriteType == SpriteType.Search_Bonus ||
+                    anim.spriteType == SpriteType.Kick_AntibonusBonus ||
+                    anim.spriteType == SpriteType.Kick_Bonus ||
                     anim.spriteType == SpriteType.Life_AntibonusBonus ||
                     anim.spriteType == SpriteType.Life_Bonus ||
                     anim.spriteType == SpriteType.Power_AntibonusBonus ||
