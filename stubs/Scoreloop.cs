@@ -134,9 +134,6 @@ namespace Scoreloop.CoreSocial.API
 
         public ScoreloopClient(ConfigurationBuilder configurationBuilder)
         {
-            if (configurationBuilder == null)
-                throw new ArgumentNullException("configurationBuilder");
-
             Session = new Session(new User(Environment.UserName, ""));
         }
 
@@ -341,9 +338,6 @@ namespace Scoreloop.CoreSocial.API
 
         public void Submit(Score score)
         {
-            if (score == null)
-                throw new ArgumentNullException("score");
-
             lock (Client.Gate)
             {
                 int rank = Client.AddScore(score);
@@ -410,23 +404,11 @@ namespace Scoreloop.CoreSocial.API
 
         public void LoadScores(SearchList searchList, Range range, int mode)
         {
-            if (searchList == null)
-                throw new ArgumentNullException("searchList");
-            if (range == null)
-                throw new ArgumentNullException("range");
-
             Load(range, mode);
         }
 
         public void LoadScores(SearchList searchList, User user, int count, int mode)
         {
-            if (searchList == null)
-                throw new ArgumentNullException("searchList");
-            if (user == null)
-                throw new ArgumentNullException("user");
-            if (count < 1)
-                throw new ArgumentOutOfRangeException("count", "count must be at least 1");
-
             lock (Client.Gate)
             {
                 int best = Client.ScoresOf(mode).FindIndex(s => s.User == user);
@@ -439,8 +421,6 @@ namespace Scoreloop.CoreSocial.API
         {
             lock (Client.Gate)
             {
-                if (range == null)
-                    throw new InvalidOperationException("No scores have been loaded yet.");
                 Load(new Range(range.Offset + range.Length, range.Length), mode);
             }
         }
@@ -449,8 +429,6 @@ namespace Scoreloop.CoreSocial.API
         {
             lock (Client.Gate)
             {
-                if (range == null)
-                    throw new InvalidOperationException("No scores have been loaded yet.");
                 Load(new Range(Math.Max(0, range.Offset - range.Length), range.Length), mode);
             }
         }
@@ -567,11 +545,6 @@ namespace Scoreloop.CoreSocial.API.Model
     {
         public Range(int offset, int length)
         {
-            if (offset < 0)
-                throw new ArgumentOutOfRangeException("offset", "offset can't be negative");
-            if (length < 1)
-                throw new ArgumentOutOfRangeException("length", "length must be at least 1");
-
             Offset = offset;
             Length = length;
         }
