@@ -225,7 +225,7 @@ namespace Bomberman_vs.Zombies
 
         public void ChangeLoaderState(LoaderScreen.State state)
         {
-            loaderScreen.state = state;
+            loaderScreen.Open(state);
         }
 
         public void LoadStick()

@@ -51,6 +51,16 @@ namespace Bomberman_vs.Zombies.Screens
                 slot_rect[i] = new Rectangle((int)(Consts.tw / 2f - panel.Width / 2f), (int)(Consts.th / 2f - panel.Height / 2f + 60.Th() + i * 70.Th()), panel.Width, (int)60.Th());
         }
 
+        /// <summary>
+        /// Every screen opens the loader through this, so the slots are read once per visit.
+        /// </summary>
+        public void Open(State state)
+        {
+            this.state = state;
+            for (int i = 0; i < SlotsCount; i++)
+                slots[i] = JSON_Helper.Load(SlotFile(i));
+        }
+
         public static string SlotFile(int slot)
         {
             return "save_" + (slot + 1);
@@ -58,10 +68,6 @@ namespace Bomberman_vs.Zombies.Screens
 
         public void Update()
         {
-            // The slots are read again every frame, so a save shows at once.
-            for (int i = 0; i < SlotsCount; i++)
-                slots[i] = JSON_Helper.Load(SlotFile(i));
-
             if (Consts.GameState == GameState.Game_Save_Confirm)
             {
                 if (Consts.TouchCollection.Count > 0 && Consts.TouchCollection[0].State == TouchLocationState.Released)
