@@ -55,6 +55,12 @@ namespace BombermanVsZombies.Tests
             Assert.Equal(GameState.Help, Consts.GameState);
             Menu(); f.TapAndWait(90, 230);
             Assert.Equal(GameState.About, Consts.GameState);
+            // Back to the menu, and a tap while it still fades in opens its screen.
+            f.Tap(170, 50);
+            for (int i = 0; i < 100 && Consts.GameState != GameState.Menu_Main; i++)
+                f.Frame();
+            f.Frame(); f.TapAndWait(695, 255);
+            Assert.Equal(GameState.Help, Consts.GameState);
             Menu(); f.TapAndWait(90, 165);
             Assert.Equal(GameState.Menu_Main, Consts.GameState);
             Assert.Contains("ShareLinkTask", Output());

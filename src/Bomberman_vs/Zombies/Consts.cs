@@ -61,12 +61,12 @@ namespace Bomberman_vs.Zombies
         private static int changeScreenDirection;
 
         /// <summary>
-        /// Starts a fade to black and back; a call while a fade runs starts nothing new.
+        /// Starts a fade to black and back. A call while the screen fades back in turns it toward
+        /// black again from the alpha it has; a call while it fades to black changes nothing.
         /// </summary>
         public static void ChangeScreen()
         {
-            if (changeScreenDirection == 0)
-                changeScreenDirection = 1;
+            changeScreenDirection = 1;
         }
 
         public static void UpdateChangeScreen()
