@@ -1,7 +1,8 @@
 // Stand-in for the phone's touch screen. MonoGame DesktopGL 3.8.1 does not turn the mouse into
 // touches, so each frame this hands the left mouse button to MonoGame's TouchPanel as one touch
-// point (pressed, moved while held, released); TouchPanel then makes the touches and gestures
-// the game reads, as it does for a real touch screen.
+// point (pressed, moved while held, released), not marked as a mouse event, so each press is a
+// new touch with its own id, as a finger on the phone; TouchPanel then makes the touches and
+// gestures the game reads, as it does for a real touch screen.
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -39,7 +40,7 @@ namespace Microsoft.Phone.Touch
 
         static void AddEvent(TouchLocationState state, Vector2 position)
         {
-            addEvent.Invoke(null, new object[] { MouseTouchId, state, position, true });
+            addEvent.Invoke(null, new object[] { MouseTouchId, state, position, false });
         }
     }
 }

@@ -42,9 +42,6 @@ namespace Bomberman_vs.Zombies
             Content.RootDirectory = "Content";
             IsMouseVisible = true;
 
-            // A mouse click is a touch and a mouse drag a gesture.
-            TouchPanel.EnableMouseTouchPoint = true;
-            TouchPanel.EnableMouseGestures = true;
             TouchPanel.EnabledGestures = GestureType.FreeDrag | GestureType.Pinch | GestureType.Tap | GestureType.HorizontalDrag | GestureType.VerticalDrag;
         }
 
