@@ -351,6 +351,47 @@ namespace BombermanVsZombies.Tests
         }
 
         [Fact]
+        public void StickHeldStraightDownWalksTheBomberDown()
+        {
+            Start(Level("2,2"));
+            f.Frame(16, new TouchLocation(5, TouchLocationState.Pressed, new Vector2(100, 390)));
+            f.Frame(16, new TouchLocation(5, TouchLocationState.Moved, new Vector2(100, 440)));
+            Assert.Equal(Direction.Down, BomberSprite.direction);
+            f.Frames(30);
+            Assert.Equal(new Vector2(1, 0), BomberSprite.GridPosition);
+        }
+
+        [Fact]
+        public void KickedBombRollsUntilAZombieTurnsItBackAndStillBlocksItsCell()
+        {
+            Start(Level("1,1", stones: "2,2 3,2 4,2 5,2 6,2 7,1", monsters: "6,1,violet,left"));
+            GP.Bomb_Push = true;
+            Screen.PlantTheBomb(new Vector2(1, 0));
+            Walk(Direction.Right, 1);
+            f.Frames(30);
+            Assert.Equal("4,0,bomb", Items());
+            Assert.Equal(Grid.CellType.Bomb, Cell(4, 0));
+            f.Frames(60);
+            Assert.Contains(f.Game.getCurLevel().monster, m => m.x == 6 && m.y == 1);
+        }
+
+        [Fact]
+        public void BatBoxedInByBombsAndTheEdgeWaitsInItsCell()
+        {
+            Start(Level("12,10", monsters: "1,1,bat,right", bombs: 4));
+            JSON_Helper.monster bat = f.Game.getCurLevel().monster[0];
+            Vector2 target = new Vector2(bat.x - 1, bat.y - 1) + bat.dir switch
+            {
+                "right" => Vector2.UnitX, "left" => -Vector2.UnitX, "up" => Vector2.UnitY, _ => -Vector2.UnitY
+            };
+            foreach (Vector2 d in new[] { Vector2.UnitX, -Vector2.UnitX, Vector2.UnitY, -Vector2.UnitY })
+                Screen.PlantTheBomb(target + d);
+            f.Frames(60);
+            bat = f.Game.getCurLevel().monster[0];
+            Assert.Equal(target + Vector2.One, new Vector2(bat.x, bat.y));
+        }
+
+        [Fact]
         public void BlastSetsOffASecondBombOnCellZeroBeforeItsOwnFuse()
         {
             Start(Level("6,6", bombs: 2));

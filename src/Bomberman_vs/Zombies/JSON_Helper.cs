@@ -185,22 +185,17 @@ namespace Bomberman_vs.Zombies
 
             try
             {
-                _fileStream = TitleContainer.OpenStream(pathToJSONfile);
-                _reader = new StreamReader(_fileStream);
-                _strOutMessage = _reader.ReadToEnd();
+                using (_fileStream = TitleContainer.OpenStream(pathToJSONfile))
+                using (_reader = new StreamReader(_fileStream))
+                    _strOutMessage = _reader.ReadToEnd();
             }
             catch (Exception)
             {
                 return null;
             }
 
-            // Each char becomes one byte; Convert.ToByte throws on any char above 255, so level
-            // text is limited to that range.
-            byte[] _arrayMessage = new byte[_strOutMessage.Length];
-            for (int i = 0; i < _strOutMessage.Length; i++)
-            {
-                _arrayMessage[i] = System.Convert.ToByte(_strOutMessage[i]);
-            }
+            // The text is encoded back to the UTF-8 bytes the serializer reads.
+            byte[] _arrayMessage = System.Text.Encoding.UTF8.GetBytes(_strOutMessage);
 
             MemoryStream _memoryStream = new MemoryStream(_arrayMessage);
             _memoryStream.Position = 0;
@@ -232,11 +227,7 @@ namespace Bomberman_vs.Zombies
                 return null;
             }
 
-            byte[] _arrayMessage = new byte[_strOutMessage.Length];
-            for (int i = 0; i < _strOutMessage.Length; i++)
-            {
-                _arrayMessage[i] = System.Convert.ToByte(_strOutMessage[i]);
-            }
+            byte[] _arrayMessage = System.Text.Encoding.UTF8.GetBytes(_strOutMessage);
 
             MemoryStream _memoryStream = new MemoryStream(_arrayMessage);
             _memoryStream.Position = 0;
@@ -295,11 +286,7 @@ namespace Bomberman_vs.Zombies
                     return null;
                 }
 
-                byte[] _arrayMessage = new byte[_strOutMessage.Length];
-                for (int i = 0; i < _strOutMessage.Length; i++)
-                {
-                    _arrayMessage[i] = System.Convert.ToByte(_strOutMessage[i]);
-                }
+                byte[] _arrayMessage = System.Text.Encoding.UTF8.GetBytes(_strOutMessage);
 
                 MemoryStream _memoryStream = new MemoryStream(_arrayMessage);
                 _memoryStream.Position = 0;

@@ -298,15 +298,15 @@ namespace Bomberman_vs.Zombies
             // The rank is centred on x 150 using half its width as origin. If drawing fails, the
             // fallback text is drawn at the name column instead.
             try { Consts.SpriteBatch.DrawString(Consts.SLArial, rankList[i], vec2, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(rankList[i]).X / 2, 0), 1f, 0, 0); }
-            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable rank>>", vec1, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(rankList[i]).X / 2, 0), 1f, 0, 0); }
+            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable rank>>", vec1, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable rank>>").X / 2, 0), 1f, 0, 0); }
             try { Consts.SpriteBatch.DrawString(Consts.SLArial, namesList[i], vec1, actualColor); }
             catch (Exception) { }
             try { Consts.SpriteBatch.DrawString(Consts.SLArial, scoresList[i], vec3, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(scoresList[i]).X / 2, 0), 1f, 0, 0); }
-            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable score>>", vec3, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(scoresList[i]).X / 2, 0), 1f, 0, 0); }
+            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable score>>", vec3, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable score>>").X / 2, 0), 1f, 0, 0); }
 
-            // Each row moves down by the score text height divided by 1.35, so rows overlap their
-            // nominal line height a little. A font height of 27 gives a step of 20.
-            h += Consts.SLArial.MeasureString(scoresList[i]).Y / 1.35f;
+            // Each row moves down by the font's line height divided by 1.35, so rows overlap their
+            // nominal line height a little. A line height of 27 gives a step of 20.
+            h += Consts.SLArial.LineSpacing / 1.35f;
 
             // The colour is reset after each row, so only the player's own row stays highlighted.
             actualColor = defaultColor;
@@ -346,10 +346,13 @@ namespace Bomberman_vs.Zombies
             // Trims one character at a time until the name measures no wider than 410 pixels, so a
             // long name is cut rather than overflowing the panel. An empty string measures zero
             // and is never trimmed.
-            while (Consts.SLArial.MeasureString(str).Length() > max_lenght) { len--; str = str.Substring(0, len); }
             // Centred on x 410 by using half the measured width as origin. A character the font
-            // lacks makes DrawString throw, and the placeholder text is drawn instead.
-            try { Consts.SpriteBatch.DrawString(Consts.SLArial, str, new Vector2(Extenstios.ToOtherResolutionTw(410), Extenstios.ToOtherResolutionTh(150)), Color.White, 0, new Vector2(Consts.SLArial.MeasureString(str).X / 2, 0), 1f, 0, 0); }
+            // lacks makes MeasureString throw, and the placeholder text is drawn instead.
+            try
+            {
+              while (Consts.SLArial.MeasureString(str).Length() > max_lenght) { len--; str = str.Substring(0, len); }
+              Consts.SpriteBatch.DrawString(Consts.SLArial, str, new Vector2(Extenstios.ToOtherResolutionTw(410), Extenstios.ToOtherResolutionTh(150)), Color.White, 0, new Vector2(Consts.SLArial.MeasureString(str).X / 2, 0), 1f, 0, 0);
+            }
             catch (Exception)
             { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<unsupported symbols>>", new Vector2(Extenstios.ToOtherResolutionTw(410), Extenstios.ToOtherResolutionTh(150)), Color.White, 0, new Vector2(Consts.SLArial.MeasureString("<<unsupported symbols>>").X / 2, 0), 1f, 0, 0); }
 

@@ -2789,7 +2789,7 @@ using SoundSwitcherClass;
                         {
                             // Bats pick a new non-reversing direction about 20% of the time, and
                             // otherwise keep flying straight. When blocked, they retry in any
-                            // direction.
+                            // direction, and after ten blocked tries stay where they are.
                             int x_plus_from_bomber_notGo = r.Next(0, 101);
                             if (x_plus_from_bomber_notGo < max_plys_x)
                             {
@@ -2808,10 +2808,19 @@ using SoundSwitcherClass;
                                 new_grid_position = new Vector2(this.GridPosition.X + x_new, this.GridPosition.Y + y_new);
                                 new_position = ConvertUnits.ToSimUnits(new_position);
                             }
-                            else
+                            else if (counter < 10)
                             {
+                                counter++;
                                 canContinueMove = false;
                                 _direction = random_direction();
+                            }
+                            else
+                            {
+                                canContinueMove = true;
+                                direction = reverse_direction();
+                                new_position = old_position = Grid.GetElementByIndex((int)this.GridPosition.X, (int)this.GridPosition.Y).Position;
+                                new_grid_position = old_grid_position = this.GridPosition;
+                                new_position = old_position = ConvertUnits.ToSimUnits(old_position);
                             }
                         }
                         else
@@ -3249,7 +3258,7 @@ using SoundSwitcherClass;
                     switch (this.direction)
                     {                      
                         case Direction.Up:
-                            if (this.Body.Position.Y >= new_position.Y)
+                            if (this.Body.Position.Y > new_position.Y)
                             {
                                 this.Body.Position = new Vector2(new_position.X, this.Body.Position.Y);
                                 this.Body.LinearVelocity = new Vector2(0, -monster_speed);
@@ -3271,7 +3280,7 @@ using SoundSwitcherClass;
                             }
                             break;
                         case Direction.Down:
-                            if (this.Body.Position.Y <= new_position.Y)
+                            if (this.Body.Position.Y < new_position.Y)
                             {
                                 this.Body.Position = new Vector2(new_position.X, this.Body.Position.Y);
                                 this.Body.LinearVelocity = new Vector2(0, +monster_speed);
@@ -3311,19 +3320,19 @@ using SoundSwitcherClass;
                                     {
                                         this.direction = Direction.Stop;
 
-                                        // When a right push ends, both cells involved are set to
-                                        // None. The bomb no longer marks its cell as Bomb.
+                                        // When a right push ends, the cell it left is set to None
+                                        // and the cell it stops in stays marked as Bomb.
                                         Grid.GridStruct block1 = Grid.GetElementByIndex((int)old_grid_position.X, (int)old_grid_position.Y);
                                         block1.CellType = Grid.CellType.None;
 
                                         Grid.GridStruct block2 = Grid.GetElementByIndex((int)new_grid_position.X, (int)new_grid_position.Y);
-                                        block2.CellType = Grid.CellType.None;
+                                        block2.CellType = Grid.CellType.Bomb;
                                     }
                                 }
                             }
                             break;
                         case Direction.Left:
-                            if (this.Body.Position.X >= new_position.X)
+                            if (this.Body.Position.X > new_position.X)
                             {
                                 this.Body.Position = new Vector2(this.Body.Position.X, new_position.Y);
                                 this.Body.LinearVelocity = new Vector2(-monster_speed, 0);
@@ -3369,7 +3378,7 @@ using SoundSwitcherClass;
                                 if (new_grid_position != new Vector2(0,0))
                                 {
                                     Grid.GridStruct block2 = Grid.GetElementByIndex((int)new_grid_position.X, (int)new_grid_position.Y);
-                                    block2.CellType = Grid.CellType.None;
+                                    block2.CellType = Grid.CellType.Bomb;
                                 }
                             }
                             

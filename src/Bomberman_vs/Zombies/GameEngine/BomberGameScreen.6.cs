@@ -287,8 +287,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                                 {
                                     if (gs.Delta.X < 0)
                                     {
-                                        // Only horizontal swipes set passingBomberPosition, and
-                                        // Draw uses that flag to show the direction arrow.
+                                        // Only horizontal swipes set passingBomberPosition, so
+                                        // the bomber walks on through cell centres.
                                         BomberSprite.passingBomberPosition = true;
                                         _stick_direction = Direction.Left;
                                         BomberSprite.StartMove(_stick_direction);

@@ -84,7 +84,7 @@ namespace Bomberman_vs.Zombies.GameEngine
             //Если можно управлять, то рисуем и ее iconку
             if (GamePredefinitions.Bomb_With_Button) { spriteBatch.Draw(DrawElements.bonus_control, new Vector2(draw_pos.X + width_factor, draw_pos.Y), Color.White); width_factor += DrawElements.bonus_control.Width; }
             //Если поисковый бонус, то рисуем и его iconку
-            if (GamePredefinitions.TransparentBoxes) { spriteBatch.Draw(DrawElements.bonus_search, new Vector2(draw_pos.X + width_factor, draw_pos.Y), Color.White); width_factor += DrawElements.bonus_shield.Width; }
+            if (GamePredefinitions.TransparentBoxes) { spriteBatch.Draw(DrawElements.bonus_search, new Vector2(draw_pos.X + width_factor, draw_pos.Y), Color.White); width_factor += DrawElements.bonus_search.Width; }
             //Если бомбермен бессмертен, то рисуем значек шильдика и начитываем таймер - периодичсность помаргивания
             try { if (BomberSprite.objectState == ObjectState.GodMode) { timer += gameTime.ElapsedGameTime.Milliseconds; if (timer < 300) { spriteBatch.Draw(DrawElements.bonus_shield, new Vector2(draw_pos.X + width_factor, draw_pos.Y), Color.White); } if (timer > 600) { timer = 0; } } }
             catch (Exception e)

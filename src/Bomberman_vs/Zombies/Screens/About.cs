@@ -48,7 +48,7 @@ namespace Bomberman_vs.Zombies.Screens
             string item = Assembly.GetExecutingAssembly().FullName.Split('=')[1];
             string[] vSplit = item.Split(',');
             string major = vSplit[0];
-            version = new Version(Convert.ToInt32(major.Substring(0, 1)), Convert.ToInt32(major.Substring(2, 1)), Convert.ToInt32(major.Substring(4, 1)), Convert.ToInt32(major.Substring(6, 1)));
+            version = new Version(major);
             // The version goes into the mail subject so support messages show which build sent
             // them.
             if (ButtonList.ReleasedButton("About_Mail"))
