@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.IsolatedStorage;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Bomberman_vs.Zombies;
@@ -114,6 +115,9 @@ namespace BombermanVsZombies.Tests
             Assert.Equal(GameState.Menu_Main_Load, Consts.GameState);
             Assert.False(Stored("RateIt\\nevershow.txt"));
 
+            Menu(); f.TapAndWait(695, 50);
+            Assert.False(Consts.rateIt.showRateIt);
+            Assert.Equal(GameState.Menu_Main_Load, Consts.GameState);
             Menu(); f.Tap(695, 50);
             Assert.True(Consts.rateIt.showRateIt);
             f.TapAndWait(490, 312);
@@ -133,6 +137,13 @@ namespace BombermanVsZombies.Tests
             Menu(); f.TapAndWait(695, 50);
             Assert.False(Consts.rateIt.showRateIt);
             Assert.Equal(GameState.Menu_Main_Load, Consts.GameState);
+
+            FreshRateIt("12345");
+            Menu(); f.TapAndWait(695, 50);
+            Menu(); f.Tap(695, 50);
+            f.TapAndWait(490, 312);
+            Assert.Equal(GameState.Menu_Main_Load, Consts.GameState);
+            Assert.Contains("MarketplaceDetailTask: 12345", Output());
         }
 
         [Fact]
@@ -323,6 +334,22 @@ namespace BombermanVsZombies.Tests
 
             SoundSwitcher.ChangeLoopedState("Back_1", looped);
             Assert.Throws<Exception>(() => SoundSwitcher.AddSound("Click", "Sounds/Click", false));
+
+            // A sound deleted while it loops, by name or with all the others, stops.
+            SoundSwitcher.ChangeLoopedState("Back_2", true);
+            SoundSwitcher.playSound("Back_2", true);
+            SoundEffectInstance playing = Instance("Back_2");
+            SoundSwitcher.DeleteSound("Back_2");
+            Assert.Equal(SoundState.Stopped, playing.State);
+            SoundSwitcher.AddSound("Back_2", "Sounds/Back_2", true);
+            SoundSwitcher.playSound("Back_2", true);
+            playing = Instance("Back_2");
+            List<string> names = ((IEnumerable)typeof(SoundSwitcher).GetField("SoundList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                .Cast<object>().Select(s => (string)s.GetType().GetField("name").GetValue(s)).ToList();
+            SoundSwitcher.DeleteAllSound();
+            Assert.Equal(SoundState.Stopped, playing.State);
+            foreach (string name in names)
+                SoundSwitcher.AddSound(name, "Sounds/" + name, false);
         }
 
         [Fact]
@@ -389,11 +416,11 @@ namespace BombermanVsZombies.Tests
 
         static bool Stored(string file) { return IsolatedStorageFile.GetUserStoreForApplication().FileExists(file); }
 
-        void FreshRateIt()
+        void FreshRateIt(string marketplaceId = null)
         {
             GameFixture.DeleteStored("RateIt\\currentshows.txt");
             GameFixture.DeleteStored("RateIt\\nevershow.txt");
-            Consts.rateIt = new RateIt(f.Game.menuMain);
+            Consts.rateIt = marketplaceId == null ? new RateIt(f.Game.menuMain) : new RateIt(marketplaceId);
             Consts.rateIt.LoadContent();
         }
 
@@ -404,9 +431,14 @@ namespace BombermanVsZombies.Tests
 
         static SoundState Sound(string name)
         {
+            return Instance(name).State;
+        }
+
+        static SoundEffectInstance Instance(string name)
+        {
             foreach (object s in (IEnumerable)typeof(SoundSwitcher).GetField("SoundList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
                 if ((string)s.GetType().GetField("name").GetValue(s) == name)
-                    return ((SoundEffectInstance)s.GetType().GetField("instance").GetValue(s)).State;
+                    return (SoundEffectInstance)s.GetType().GetField("instance").GetValue(s);
             throw new ArgumentException(name);
         }
 

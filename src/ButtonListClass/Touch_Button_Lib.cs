@@ -124,6 +124,7 @@ namespace ButtonListClass
                 newButton.unpressed = Content.Load<Texture2D>(path2UnpressedTexture);
                 newButton.buttonState = false;
                 newButton.position = position;
+                newButton.tmp_position = tmp_position;
                 newButton.extraWidthLeft = extraWidthLeft;
                 newButton.extraWidthRight = extraWidthRight;
                 newButton.extraHeightLeft = extraHeightUp;

@@ -45,8 +45,8 @@ namespace RateItClass
         // ----- shows -----
         private int showsCurrent;
         /// <summary>
-        /// Launch count at which the pop-up appears. After showing, showsCurrent is reset to 1, so
-        /// with a value of 1 the next show needs no further increments.
+        /// Launch count at which the pop-up appears. After showing, showsCurrent is reset to 0, so
+        /// the next show needs showsNeed more increments.
         /// </summary>
         private int showsNeed = 1;
 
@@ -74,8 +74,7 @@ namespace RateItClass
             }
         }
         /// <summary>
-        /// Variant with no IRate. iRate stays null, so the ButtonClickSound calls in Touchs would
-        /// throw if this constructor is used and the pop-up is tapped.
+        /// Variant with no IRate. iRate stays null, so the pop-up's buttons play no click sound.
         /// </summary>
         public RateIt(string MarketPlaceID)
         {
@@ -156,7 +155,7 @@ namespace RateItClass
                 if (!NeverShow)
                 {
                     showRateIt = true;
-                    showsCurrent = 1;
+                    showsCurrent = 0;
                     return true;
                 }
             }
@@ -185,7 +184,7 @@ namespace RateItClass
                     if (!NeverShow)
                     {
                         showRateIt = true;
-                        showsCurrent = 1;
+                        showsCurrent = 0;
                         return true;
                     }
                     else
@@ -236,7 +235,7 @@ namespace RateItClass
                     if (tapScreen.X > nevershow.X && tapScreen.X < nevershow.X + nevershow_0.Width &&
                         tapScreen.Y > nevershow.Y && tapScreen.Y < nevershow.Y + nevershow_0.Height)
                     {
-                        iRate.ButtonClickSound();
+                        iRate?.ButtonClickSound();
 
                         // ----- показать -----
                         pressNevershow = true;
@@ -251,7 +250,7 @@ namespace RateItClass
                     if (tapScreen.X > rateIt.X && tapScreen.X < rateIt.X + rateIt_0.Width &&
                         tapScreen.Y > rateIt.Y && tapScreen.Y < rateIt.Y + rateIt_0.Height)
                     {
-                        iRate.ButtonClickSound();
+                        iRate?.ButtonClickSound();
 
                         // ----- показать -----
                         pressRateIt = true;
@@ -283,7 +282,7 @@ namespace RateItClass
                         catch (Exception) { }
                     }
                     // Skip hides the pop-up without writing the marker, so the count cycle starts
-                    // again from 1.
+                    // again from 0.
                     if (tapScreen.X > skip.X && tapScreen.X < skip.X + skip_0.Width &&
                         tapScreen.Y > skip.Y && tapScreen.Y < skip.Y + skip_0.Height)
                     {
@@ -296,7 +295,7 @@ namespace RateItClass
                         if (RateItWasClosed != null)
                             RateItWasClosed();
 
-                        iRate.ButtonClickSound();
+                        iRate?.ButtonClickSound();
                     }
                 }
                 #endregion
@@ -337,7 +336,7 @@ namespace RateItClass
 
             try
             {
-                IsolatedStorageFile.GetUserStoreForApplication().CreateFile("RateIt\\nevershow.txt");
+                IsolatedStorageFile.GetUserStoreForApplication().CreateFile("RateIt\\nevershow.txt").Dispose();
             }
             catch (Exception e)
             {

@@ -258,7 +258,7 @@ namespace ScoreLoopFramework
 
         public static void ScoreController_LoadMe(int _resultCount, int _gameMode)
         {
-            // Expects the scores controller to exist already; it is not created here.
+            CreateScoresControllerIfNeeded();
             scoresController.LoadScores(scoresController.GlobalSearchList,slClient.Session.User, _resultCount, _gameMode);
         }
 
@@ -270,14 +270,12 @@ namespace ScoreLoopFramework
 
         public static bool ScoresController_PreviousPage()
         {
-            // Checks IsProcessing before CreateScoresControllerIfNeeded, so it needs a prior
-            // PrepareScores call.
+            CreateScoresControllerIfNeeded();
             if (scoresController.IsProcessing)
             {
                 return false;
             }
 
-            CreateScoresControllerIfNeeded();
             if (scoresController.HasPreviousRange)
             {
                 scoresController.LoadPreviousRange();
@@ -288,12 +286,12 @@ namespace ScoreLoopFramework
 
         public static bool ScoresController_NextPage()
         {
+            CreateScoresControllerIfNeeded();
             if (scoresController.IsProcessing)
             {
                 return false;
             }
 
-            CreateScoresControllerIfNeeded();
             if (scoresController.HasNextRange)
             {
                 scoresController.LoadNextRange();
@@ -356,7 +354,7 @@ namespace ScoreLoopFramework
             {
 
                 // The success text reads the login and email from the session user.
-                Guide.BeginShowMessageBox(PlayerIndex.One, "Account information change", "You account information was succesfully changed to: " + SLFramework.slClient.Session.User.Login + "\nE-mail is: " + SLFramework.slClient.Session.User.Email, new[] { "ОК" }, 0, MessageBoxIcon.Error, delegate(IAsyncResult async)
+                Guide.BeginShowMessageBox(PlayerIndex.One, "Account information change", "You account information was succesfully changed to: " + SLFramework.slClient.Session.User.Login + "\nE-mail is: " + SLFramework.slClient.Session.User.Email, new[] { "ОК" }, 0, MessageBoxIcon.None, delegate(IAsyncResult async)
                 {
                     if (async != null) return;
                 }, null);

@@ -169,7 +169,8 @@ namespace SoundSwitcherClass
                 if (s.name == name)
                 {
                     // Break is required: removing from the list while the foreach continues would
-                    // throw.
+                    // throw. The instance is disposed, which also stops it if it is playing.
+                    s.instance.Dispose();
                     SoundList.Remove(s);
                     break;
                 }
@@ -179,7 +180,9 @@ namespace SoundSwitcherClass
         //Чистить коллекцию звуков
         public static void DeleteAllSound()
         {
-            // Instances are dropped without being stopped, so anything still playing keeps going.
+            // Instances are disposed, which also stops anything still playing.
+            foreach (Sound s in SoundList)
+                s.instance.Dispose();
             SoundList.Clear();
         }
 
