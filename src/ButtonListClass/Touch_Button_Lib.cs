@@ -19,11 +19,7 @@ namespace ButtonListClass
         public Vector2 position;
         public Vector2 tmp_position;
         public int touchNumber;
-        /// <summary>
-        /// extraHeightLeft is the margin above the image and extraHeightRight the margin below; the
-        /// overloads of Add fill them from extraHeightUp and extraHeightDown.
-        /// </summary>
-        public int extraWidthLeft, extraWidthRight, extraHeightLeft, extraHeightRight;
+        public int extraWidthLeft, extraWidthRight, extraHeightUp, extraHeightDown;
     }
 
     /// <summary>
@@ -60,8 +56,8 @@ namespace ButtonListClass
                 newButton.position = position;
                 newButton.extraWidthLeft = 0;
                 newButton.extraWidthRight = 0;
-                newButton.extraHeightLeft = 0;
-                newButton.extraHeightRight = 0;
+                newButton.extraHeightUp = 0;
+                newButton.extraHeightDown = 0;
                 // The old entry with the same name is removed and the new one is appended, so a
                 // name maps to at most one button and a re-added button moves to the end of the
                 // list. Breaking right after Remove keeps the foreach from continuing over the
@@ -96,8 +92,8 @@ namespace ButtonListClass
                 newButton.position = position;
                 newButton.extraWidthLeft = extraWidthLeft;
                 newButton.extraWidthRight = extraWidthRight;
-                newButton.extraHeightLeft = extraHeightUp;
-                newButton.extraHeightRight = extraHeightDown;
+                newButton.extraHeightUp = extraHeightUp;
+                newButton.extraHeightDown = extraHeightDown;
                 foreach (Button existing in buttons)
                 {
                     if (existing.buttonName == buttonName)
@@ -127,8 +123,8 @@ namespace ButtonListClass
                 newButton.tmp_position = tmp_position;
                 newButton.extraWidthLeft = extraWidthLeft;
                 newButton.extraWidthRight = extraWidthRight;
-                newButton.extraHeightLeft = extraHeightUp;
-                newButton.extraHeightRight = extraHeightDown;
+                newButton.extraHeightUp = extraHeightUp;
+                newButton.extraHeightDown = extraHeightDown;
                 foreach (Button existing in buttons)
                 {
                     if (existing.buttonName == buttonName)
@@ -174,7 +170,7 @@ namespace ButtonListClass
                                 // extras, with strict edges. For example, position (100,50), a
                                 // 64x32 pressed image and extras 10,10,5,5 accept X strictly
                                 // between 90 and 174 and Y strictly between 45 and 87.
-                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                                 {
                                     buttons[i].buttonState = true;
                                 }
@@ -183,7 +179,7 @@ namespace ButtonListClass
                             // flag, so the pressed image is not drawn for that frame.
                             if (touchLocation.State == TouchLocationState.Released)
                             {
-                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                                 {
                                     buttons[i].buttonState = false;
                                     return true;
@@ -214,14 +210,14 @@ namespace ButtonListClass
                         Vector2 TL = touchLocation.Position;
                         if (touchLocation.State == TouchLocationState.Moved)
                         {
-                            if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                            if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                             {
                                 buttons[i].buttonState = true;
                             }
                         }
                         if (touchLocation.State == TouchLocationState.Released)
                         {
-                            if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                            if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                             {
                                 buttons[i].buttonState = false;
                                 return true;
@@ -254,7 +250,7 @@ namespace ButtonListClass
                             Vector2 TL = touchLocation.Position;
                             if (touchLocation.State == TouchLocationState.Moved)
                             {
-                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                                 {
                                     buttons[i].buttonState = true;
                                     // The touch Id is stored here so that ReleasedButton can still
@@ -288,7 +284,7 @@ namespace ButtonListClass
                             // Touches that are Moved or Released over the button are ignored here.
                             if (touchLocation.State == TouchLocationState.Pressed)
                             {
-                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightLeft && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightRight)
+                                if (TL.X > buttons[i].position.X - buttons[i].extraWidthLeft && TL.X < buttons[i].position.X + buttons[i].pressed.Width + buttons[i].extraWidthRight && TL.Y > buttons[i].position.Y - buttons[i].extraHeightUp && TL.Y < buttons[i].position.Y + buttons[i].pressed.Height + buttons[i].extraHeightDown)
                                 {
                                     buttons[i].buttonState = true;
                                     return true;
