@@ -83,9 +83,9 @@ namespace Bomberman_vs.Zombies
         {
             // Centres the text on both X and Y, despite the name. Example: text 40x20 at (575, 90)
             // is drawn from (555, 80).
-            Vector2 v2 = font.MeasureString(text);
-            Vector2 vector = new Vector2(position.X - v2.X / 2f, position.Y - v2.Y / 2f);
-            spriteBatch.DrawString(font, text, vector, color);
+            Vector2 size = font.MeasureString(text);
+            Vector2 topLeft = new Vector2(position.X - size.X / 2f, position.Y - size.Y / 2f);
+            spriteBatch.DrawString(font, text, topLeft, color);
         }
         public interface IgameOver
         {

@@ -296,13 +296,13 @@ namespace Bomberman_vs.Zombies
 
                 return _dataCollection;
             }
-            public static void Save(SettingsClass level)
+            public static void Save(SettingsClass settings)
             {
                 // CreateFile replaces any existing file. Unlike the level Save, errors here are
                 // not caught.
                 using (Stream _writer = IsolatedStorageFile.GetUserStoreForApplication().CreateFile("settings"))
                 {
-                    JSON_Serializer.Serialize(_writer, level);
+                    JSON_Serializer.Serialize(_writer, settings);
                 }
             }
         }

@@ -218,10 +218,10 @@ namespace Bomberman_vs.Zombies
           }
           if (Consts.TouchCollection.Count > 0)
           {
-            TouchLocation local = Consts.TouchCollection[0];
+            TouchLocation touch = Consts.TouchCollection[0];
             // The name field's hit box in design coordinates. Only the Pressed state opens the
             // keyboard, so a held finger does not reopen it every frame.
-            if (local.Position.X > Extenstios.ToOtherResolutionTw(195) && local.Position.Y > Extenstios.ToOtherResolutionTh(145) && local.Position.X < Extenstios.ToOtherResolutionTw(630) && local.Position.Y < Extenstios.ToOtherResolutionTh(210) && local.State == TouchLocationState.Pressed)
+            if (touch.Position.X > Extenstios.ToOtherResolutionTw(195) && touch.Position.Y > Extenstios.ToOtherResolutionTh(145) && touch.Position.X < Extenstios.ToOtherResolutionTw(630) && touch.Position.Y < Extenstios.ToOtherResolutionTh(210) && touch.State == TouchLocationState.Pressed)
             {
               // BeginShowKeyboardInput throws if the Guide is already visible. Swallowing that
               // keeps repeated taps from crashing the update loop.
@@ -234,7 +234,7 @@ namespace Bomberman_vs.Zombies
                     tmp_user = Guide.EndShowKeyboardInput(async);
                 }, null); } catch (Exception) { }
             }
-            if (local.Position.X > Extenstios.ToOtherResolutionTw(200) && local.Position.Y > Extenstios.ToOtherResolutionTh(260) && local.Position.X < Extenstios.ToOtherResolutionTw(620) && local.Position.Y < Extenstios.ToOtherResolutionTh(320) && local.State == TouchLocationState.Pressed)
+            if (touch.Position.X > Extenstios.ToOtherResolutionTw(200) && touch.Position.Y > Extenstios.ToOtherResolutionTh(260) && touch.Position.X < Extenstios.ToOtherResolutionTw(620) && touch.Position.Y < Extenstios.ToOtherResolutionTh(320) && touch.State == TouchLocationState.Pressed)
             {
               // The keyboard is seeded from the session e-mail, not tmp_email, so an edit not yet
               // confirmed is not shown again when the field is reopened.
@@ -291,18 +291,18 @@ namespace Bomberman_vs.Zombies
                 actualColor = color;
             }
 
-            Vector2 vec1 = new Vector2(Extenstios.ToOtherResolutionTw(222), h);
-            Vector2 vec2 = new Vector2(Extenstios.ToOtherResolutionTw(150), h);
-            Vector2 vec3 = new Vector2(Extenstios.ToOtherResolutionTw(625), h);
+            Vector2 namePos = new Vector2(Extenstios.ToOtherResolutionTw(222), h);
+            Vector2 rankPos = new Vector2(Extenstios.ToOtherResolutionTw(150), h);
+            Vector2 scorePos = new Vector2(Extenstios.ToOtherResolutionTw(625), h);
 
             // The rank is centred on x 150 using half its width as origin. If drawing fails, the
             // fallback text is drawn at the name column instead.
-            try { Consts.SpriteBatch.DrawString(Consts.SLArial, rankList[i], vec2, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(rankList[i]).X / 2, 0), 1f, 0, 0); }
-            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable rank>>", vec1, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable rank>>").X / 2, 0), 1f, 0, 0); }
-            try { Consts.SpriteBatch.DrawString(Consts.SLArial, namesList[i], vec1, actualColor); }
+            try { Consts.SpriteBatch.DrawString(Consts.SLArial, rankList[i], rankPos, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(rankList[i]).X / 2, 0), 1f, 0, 0); }
+            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable rank>>", namePos, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable rank>>").X / 2, 0), 1f, 0, 0); }
+            try { Consts.SpriteBatch.DrawString(Consts.SLArial, namesList[i], namePos, actualColor); }
             catch (Exception) { }
-            try { Consts.SpriteBatch.DrawString(Consts.SLArial, scoresList[i], vec3, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(scoresList[i]).X / 2, 0), 1f, 0, 0); }
-            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable score>>", vec3, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable score>>").X / 2, 0), 1f, 0, 0); }
+            try { Consts.SpriteBatch.DrawString(Consts.SLArial, scoresList[i], scorePos, actualColor, 0, new Vector2(Consts.SLArial.MeasureString(scoresList[i]).X / 2, 0), 1f, 0, 0); }
+            catch (Exception) { Consts.SpriteBatch.DrawString(Consts.SLArial, "<<Unacceptable score>>", scorePos, actualColor, 0, new Vector2(Consts.SLArial.MeasureString("<<Unacceptable score>>").X / 2, 0), 1f, 0, 0); }
 
             // Each row moves down by the font's line height divided by 1.35, so rows overlap their
             // nominal line height a little. A line height of 27 gives a step of 20.

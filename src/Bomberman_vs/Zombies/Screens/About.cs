@@ -47,8 +47,8 @@ namespace Bomberman_vs.Zombies.Screens
             Version version = new Version(1, 0);
             string item = Assembly.GetExecutingAssembly().FullName.Split('=')[1];
             string[] vSplit = item.Split(',');
-            string major = vSplit[0];
-            version = new Version(major);
+            string versionText = vSplit[0];
+            version = new Version(versionText);
             // The version goes into the mail subject so support messages show which build sent
             // them.
             if (ButtonList.ReleasedButton("About_Mail"))
