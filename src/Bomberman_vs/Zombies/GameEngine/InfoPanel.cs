@@ -119,7 +119,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                 // wdth is the width of all level digits, taken as the width of digit 0 times the
                 // digit count; level 12 gives 2 × that width, so the "level" texture and its
                 // digits are centred together.
-                float wdth = (float)DrawElements.level_num[0].Width * GamePredefinitions.LevelNumber.ToString().Length;
+                float wdth = DrawElements.level_num[0].Width * GamePredefinitions.LevelNumber.ToString().Length;
 
                 //Вычислим смещ для номера уровня, начинающегося с кнонца
                 Vector2 tmp = new Vector2(level_pos.X - wdth / 2 - DrawElements.level.Width / 2f, level_pos.Y);

@@ -80,12 +80,11 @@ namespace Bomberman_vs.Zombies.Screens
                     if (!Consts.rateIt.Touchs(Consts.TouchCollection))
                     {
                         Consts.ChangeScreen();
-                        Consts.ChangeScreenFinished a = delegate
+                        Consts.ChangeScreenWasFinished += delegate
                         {
                             iMenu.ChangeLoaderState(LoaderScreen.State.Load);
                             Consts.GameState = GameState.Menu_Main_Load;
                         };
-                        Consts.ChangeScreenWasFinished += a;
                     }
                     else
                     {
@@ -167,11 +166,10 @@ namespace Bomberman_vs.Zombies.Screens
                     SoundSwitcher.playEffect("Click");
 
                     Consts.ChangeScreen();
-                    Consts.ChangeScreenFinished a = delegate
+                    Consts.ChangeScreenWasFinished += delegate
                     {
                         iMenu.CloseApp();
                     };
-                    Consts.ChangeScreenWasFinished += a;
                 }
             }
             else
