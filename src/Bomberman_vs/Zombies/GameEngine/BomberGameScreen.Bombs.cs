@@ -16,7 +16,7 @@ namespace Bomberman_vs.Zombies.GameEngine
     {
         /// <summary>
         /// Picks the cell under the bomber from its movement direction, then plants a bomb there if
-        /// the cell and bomb limit allow it and the bomber is in Normal or GodMode state.
+        /// the cell and bomb limit allow it and the bomber is in Live or GodMode state.
         /// </summary>
         public void PlantTheBomb(Vector2 _GridPosition)
         {
@@ -304,11 +304,11 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// <summary>
         /// Shortcut to get sprite font.
         /// </summary>
-        private SpriteFont GetSpriteFont(FontType _SpriteType)
+        private SpriteFont GetSpriteFont(FontType _fontType)
         {
             // Loads the font through the content manager on every call; any other FontType gives
             // null.
-            switch (_SpriteType)
+            switch (_fontType)
             {
                 case FontType.font:
                     {

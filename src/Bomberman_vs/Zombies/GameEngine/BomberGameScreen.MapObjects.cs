@@ -306,16 +306,16 @@ namespace Bomberman_vs.Zombies.GameEngine
             // Both map spans are at least one screen in size. The zoom becomes 1 divided by the
             // smaller ratio of map to screen. For example, a map 1600 wide on an 800 screen gives
             // aw = 2 and a zoom of 0.5.
-            if (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) >= (float)Consts.tw && Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) >= (float)Consts.th)
+            if (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) >= Consts.tw && Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) >= Consts.th)
             {
                 // These values for zoom 1 are only provisional. The aw/ah branch below overwrites
                 // all four of them.
                 GamePredefinitions.CameraZoomMin = GamePredefinitions.CameraZoomBase = 1f;
-                GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + ((float)Consts.tw / 2f) * GamePredefinitions.CameraZoomBase, LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * GamePredefinitions.CameraZoomBase);
-                GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * GamePredefinitions.CameraZoomBase, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * GamePredefinitions.CameraZoomBase);
+                GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + (Consts.tw / 2f) * GamePredefinitions.CameraZoomBase, LeftUpPointOfMap.Y + (Consts.th / 2f) * GamePredefinitions.CameraZoomBase);
+                GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * GamePredefinitions.CameraZoomBase, RightDownPointOfMap.Y - (Consts.th / 2f) * GamePredefinitions.CameraZoomBase);
 
-                aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / (float)Consts.tw;
-                ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / (float)Consts.th;
+                aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / Consts.tw;
+                ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / Consts.th;
 
 
                 if (aw <= ah)
@@ -333,8 +333,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                     }
                     // The camera centre is kept half a scaled screen inside each map edge. With aw
                     // = 2 and tw = 800, the centre stays at least 800 units inside the left edge.
-                    GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + ((float)Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * aw);
-                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * aw, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * aw);
+                    GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + (Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + (Consts.th / 2f) * aw);
+                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * aw, RightDownPointOfMap.Y - (Consts.th / 2f) * aw);
                 }
                 else
                 {
@@ -347,8 +347,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                     {
                         GamePredefinitions.CameraZoomMax = GamePredefinitions.CameraZoomBase;
                     }
-                    GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + ((float)Consts.tw / 2f) * ah, RightDownPointOfMap.Y + ((float)Consts.th / 2f) * ah);
-                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * ah, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * ah);
+                    GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + (Consts.tw / 2f) * ah, RightDownPointOfMap.Y + (Consts.th / 2f) * ah);
+                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * ah, RightDownPointOfMap.Y - (Consts.th / 2f) * ah);
                 }
             }
             else
@@ -363,8 +363,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                 // maximum.
                 if (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) < Consts.tw && Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) < Consts.th)
                 {
-                    aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / (float)Consts.tw;
-                    ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / (float)Consts.th;
+                    aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / Consts.tw;
+                    ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / Consts.th;
 
 
                     if (aw <= ah)
@@ -378,8 +378,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                         {
                             GamePredefinitions.CameraZoomMax = GamePredefinitions.CameraZoomBase;
                         }
-                        GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + ((float)Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * aw);
-                        GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * aw, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * aw);
+                        GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + (Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + (Consts.th / 2f) * aw);
+                        GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * aw, RightDownPointOfMap.Y - (Consts.th / 2f) * aw);
                     }
                     else
                     {
@@ -392,13 +392,13 @@ namespace Bomberman_vs.Zombies.GameEngine
                         {
                             GamePredefinitions.CameraZoomMax = GamePredefinitions.CameraZoomBase;
                         }
-                        GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + ((float)Consts.tw / 2f) * ah, RightDownPointOfMap.Y + ((float)Consts.th / 2f) * ah);
-                        GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * ah, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * ah);
+                        GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + (Consts.tw / 2f) * ah, RightDownPointOfMap.Y + (Consts.th / 2f) * ah);
+                        GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * ah, RightDownPointOfMap.Y - (Consts.th / 2f) * ah);
                     }
                 }   
-                else if (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) >= (float)Consts.tw && Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) < Consts.th)
+                else if (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) >= Consts.tw && Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) < Consts.th)
                 {
-                    ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / (float)Consts.th;
+                    ah = (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y)) / Consts.th;
                     GamePredefinitions.CameraZoomBase = GamePredefinitions.CameraZoomMin = 1 / ah;
                     if (GamePredefinitions.CameraZoomBase < 1)
                     {
@@ -408,12 +408,12 @@ namespace Bomberman_vs.Zombies.GameEngine
                     {
                         GamePredefinitions.CameraZoomMax = GamePredefinitions.CameraZoomBase;
                     }
-                    GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + ((float)Consts.tw / 2f) * ah, LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * ah);
-                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * ah, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * ah);
+                    GamePredefinitions.CameraMinPosition = new Vector2(LeftUpPointOfMap.X + (Consts.tw / 2f) * ah, LeftUpPointOfMap.Y + (Consts.th / 2f) * ah);
+                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * ah, RightDownPointOfMap.Y - (Consts.th / 2f) * ah);
                 }
-                else if (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) >= (float)Consts.th && Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) < Consts.tw)
+                else if (Math.Abs(StartPointOfMap.Y) + Math.Abs(LeftUpPointOfMap.Y) >= Consts.th && Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X) < Consts.tw)
                 {
-                    aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / (float)Consts.tw;
+                    aw = (Math.Abs(StartPointOfMap.X) + Math.Abs(RightDownPointOfMap.X)) / Consts.tw;
                     GamePredefinitions.CameraZoomBase = GamePredefinitions.CameraZoomMin = 1 / aw;
                     if (GamePredefinitions.CameraZoomBase < 1)
                     {
@@ -423,8 +423,8 @@ namespace Bomberman_vs.Zombies.GameEngine
                     {
                         GamePredefinitions.CameraZoomMax = GamePredefinitions.CameraZoomBase;
                     }
-                    GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + ((float)Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * aw);
-                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * aw, RightDownPointOfMap.Y - ((float)Consts.th / 2f) * aw);
+                    GamePredefinitions.CameraMinPosition = new Vector2(StartPointOfMap.X + (Consts.tw / 2f) * aw, LeftUpPointOfMap.Y + (Consts.th / 2f) * aw);
+                    GamePredefinitions.CameraMaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * aw, RightDownPointOfMap.Y - (Consts.th / 2f) * aw);
                 }
             }
 
@@ -444,8 +444,8 @@ namespace Bomberman_vs.Zombies.GameEngine
             // The bounds are recomputed for the zoom actually chosen. Half a screen divided by the
             // zoom is the half-extent in world units, so at zoom 2 on an 800-wide screen the
             // centre stays 200 units inside the map.
-            Camera.MinPosition = new Vector2(LeftUpPointOfMap.X + ((float)Consts.tw / 2f) * (1 / Camera.Zoom), LeftUpPointOfMap.Y + ((float)Consts.th / 2f) * (1 / Camera.Zoom));
-            Camera.MaxPosition = new Vector2(RightDownPointOfMap.X - ((float)Consts.tw / 2f) * (1 / Camera.Zoom), RightDownPointOfMap.Y - ((float)Consts.th / 2f) * (1 / Camera.Zoom));
+            Camera.MinPosition = new Vector2(LeftUpPointOfMap.X + (Consts.tw / 2f) * (1 / Camera.Zoom), LeftUpPointOfMap.Y + (Consts.th / 2f) * (1 / Camera.Zoom));
+            Camera.MaxPosition = new Vector2(RightDownPointOfMap.X - (Consts.tw / 2f) * (1 / Camera.Zoom), RightDownPointOfMap.Y - (Consts.th / 2f) * (1 / Camera.Zoom));
 
             Camera.Position = Camera.Position;
             // Moves the camera straight to the tracked body, so the first frame shows the player
@@ -471,8 +471,8 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// </summary>
         public void CreateMonster(Vector2 _GridPosition, string _direction, SpriteType _SpriteType, Texture2D _physicTexture, List<Texture2D> _displayTexture, bool inMapObjects, List<int> collisionBodyID)
         {
-            Vector2 Vector2 = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
-            Vector2 absolutPoint = new Vector2();
+            Vector2 bodyPosition = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
+            Vector2 spriteOrigin = new Vector2();
 
             switch (_SpriteType)
             {
@@ -480,7 +480,7 @@ namespace Bomberman_vs.Zombies.GameEngine
 
                     // A Skull_Tablet frame is the texture width divided by 4.6 and the height
                     // divided by 8.
-                    absolutPoint = new Vector2(_displayTexture[0].Width / 4.6f, _displayTexture[0].Height / 8f);
+                    spriteOrigin = new Vector2(_displayTexture[0].Width / 4.6f, _displayTexture[0].Height / 8f);
 
                     break;
 
@@ -488,55 +488,55 @@ namespace Bomberman_vs.Zombies.GameEngine
 
                     // Other monsters use 12 columns and 5 rows of frames. Only these monsters
                     // raise Monsters_Count, so tablets never count toward it.
-                    absolutPoint = new Vector2(_displayTexture[0].Width / 12f, _displayTexture[0].Height / 5f);
+                    spriteOrigin = new Vector2(_displayTexture[0].Width / 12f, _displayTexture[0].Height / 5f);
                     GamePredefinitions.Monsters_Count++;
 
                     break;
             }
 
-            AnimatedSprite animBomb = GetAnimatedSprite(_SpriteType, _physicTexture, _displayTexture, Vector2, new Vector2(2, 2), BodyType.Dynamic, "none", true, 0, 0, absolutPoint, Category.Cat2, Category.Cat2 | Category.Cat3);
+            AnimatedSprite animMonster = GetAnimatedSprite(_SpriteType, _physicTexture, _displayTexture, bodyPosition, new Vector2(2, 2), BodyType.Dynamic, "none", true, 0, 0, spriteOrigin, Category.Cat2, Category.Cat2 | Category.Cat3);
             // Only "down", "up", "left" and "right" set a direction. Any other string leaves the
             // sprite with the direction it was created with.
             switch (_direction)
             {
                 case "down":
-                    animBomb.direction = Direction.Down;
+                    animMonster.direction = Direction.Down;
                     break;
 
                 case "up":
-                    animBomb.direction = Direction.Up;
+                    animMonster.direction = Direction.Up;
                     break;
 
                 case "left":
-                    animBomb.direction = Direction.Left;
+                    animMonster.direction = Direction.Left;
                     break;
 
                 case "right":
-                    animBomb.direction = Direction.Right;
+                    animMonster.direction = Direction.Right;
                     break;
             }
-            animBomb.GridPosition = _GridPosition;
+            animMonster.GridPosition = _GridPosition;
             // Movement starts only after the direction and grid position are set, so the first
             // move uses them.
-            animBomb.StartZombieMove();
+            animMonster.StartZombieMove();
 
             // The collision list is assigned after StartZombieMove, so anything StartZombieMove
             // reads from it sees the earlier value.
-            animBomb.collisionBodyID = collisionBodyID;
+            animMonster.collisionBodyID = collisionBodyID;
 
             if (_SpriteType == SpriteType.Skull_Tablet)
             {
-                anim_border_grid.Add(animBomb);
+                anim_border_grid.Add(animMonster);
             }
             else
             {
                 if (inMapObjects)
                 {
-                    anim_map_objects.Add(animBomb);
+                    anim_map_objects.Add(animMonster);
                 }
                 else
                 {
-                    anim_monsters.Add(animBomb);
+                    anim_monsters.Add(animMonster);
                 }
             }
         }
@@ -547,17 +547,17 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// </summary>
         public void CreateGasHatch(Vector2 _GridPosition)
         {
-            Vector2 Vector2 = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
-            AnimatedSprite animBomb = GetAnimatedSprite(SpriteType.Gas, kvadr, hatch_gas_texture, Vector2, new Vector2(2, 2), BodyType.Dynamic, "none", true, 0, 0, new Vector2(0f, 0), Category.Cat2, Category.Cat2);
-            animBomb.GridPosition = _GridPosition;
-            anim_border_grid.Add(animBomb);
+            Vector2 bodyPosition = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
+            AnimatedSprite animHatch = GetAnimatedSprite(SpriteType.Gas, kvadr, hatch_gas_texture, bodyPosition, new Vector2(2, 2), BodyType.Dynamic, "none", true, 0, 0, new Vector2(0f, 0), Category.Cat2, Category.Cat2);
+            animHatch.GridPosition = _GridPosition;
+            anim_border_grid.Add(animHatch);
         }
         public void CreateExitHatch(Vector2 _GridPosition)
         {
-            Vector2 Vector2 = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
-            AnimatedSprite animBomb = GetAnimatedSprite(SpriteType.Hatch, kvadr, hatch_texture, Vector2, new Vector2(2, 2), BodyType.Static, "none", true, 0, 0, new Vector2(0f, 0), Category.Cat2, Category.Cat2);
-            animBomb.GridPosition = _GridPosition;
-            anim_border_grid.Add(animBomb);
+            Vector2 bodyPosition = Grid.GetElementByIndex((int)_GridPosition.X, (int)_GridPosition.Y).Position;
+            AnimatedSprite animHatch = GetAnimatedSprite(SpriteType.Hatch, kvadr, hatch_texture, bodyPosition, new Vector2(2, 2), BodyType.Static, "none", true, 0, 0, new Vector2(0f, 0), Category.Cat2, Category.Cat2);
+            animHatch.GridPosition = _GridPosition;
+            anim_border_grid.Add(animHatch);
         }
     }
 }

@@ -35,8 +35,8 @@ namespace Bomberman_vs.Zombies.GameEngine
             , FarseerPhysics.Dynamics.Category CollisionCategory, FarseerPhysics.Dynamics.Category CollideWith )
         {
 
-            // Copies the pixels of the first display frame into an array sized width * height; the
-            // shown code never reads this array afterwards.
+            // Copies the pixels of the first display frame into an array sized width * height;
+            // nothing reads this array afterwards.
             uint[] data = new uint[displayTexture[0].Width * displayTexture[0].Height];
             displayTexture[0].GetData(data);
             
@@ -78,13 +78,13 @@ namespace Bomberman_vs.Zombies.GameEngine
             // The scale is reset to 1 for every body, so the shape is converted from display units
             // to simulation units without any extra sizing.
             _scale = 1.0f;
-            Vector2 center = new Vector2(FarseerPhysics.SamplesFramework.ConvertUnits.ToSimUnits(1)) *
+            Vector2 vertScale = new Vector2(FarseerPhysics.SamplesFramework.ConvertUnits.ToSimUnits(1)) *
                              _scale;
 
             //Scale the vertices.
             foreach (Vertices vertice in vertices)
             {
-                vertice.Scale(ref center);
+                vertice.Scale(ref vertScale);
             }
 
             Body body = FarseerPhysics.Factories.BodyFactory.CreateCompoundPolygon(World, vertices, density, null);

@@ -221,10 +221,10 @@ namespace Bomberman_vs.Zombies.GameEngine
                     // above.
                     float x = i * textures[0].Width / 2f;
                     float y = j * -textures[0].Height / 2f;
-                    Grid.GridStruct io = new Grid.GridStruct();
-                    io.i = i;
-                    io.j = j;
-                    io.Position = new Vector2(x, y);
+                    Grid.GridStruct cell = new Grid.GridStruct();
+                    cell.i = i;
+                    cell.j = j;
+                    cell.Position = new Vector2(x, y);
 
                     // If reading the box or stone list throws, the remaining checks for this cell
                     // are skipped. The cell keeps its default type and is still added below.
@@ -236,7 +236,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                             // box.y = 1 mark cell (0, 0).
                             if (box.x - 1 == i && box.y - 1 == j)
                             {
-                                io.CellType = Grid.CellType.Box;
+                                cell.CellType = Grid.CellType.Box;
                             }
                         }
                         // Stones are checked after boxes, so a cell listed in both ends up as
@@ -245,7 +245,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                         {
                             if (stone.x - 1 == i && stone.y - 1 == j)
                             {
-                                io.CellType = Grid.CellType.Stone;
+                                cell.CellType = Grid.CellType.Stone;
                             }
                         }
                     }
@@ -255,7 +255,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                     }
                     // Every cell is added, i outer and j inner. The element for (i, j) therefore
                     // sits at index i * _j + j.
-                    Grid.Elements.Add(io);
+                    Grid.Elements.Add(cell);
                 }
             }
             // Stores the grid size as cell counts (_i, _j), not pixels.
