@@ -77,7 +77,7 @@ using SoundSwitcherClass;
             private int timer = 0;
 
             /// <summary>
-            /// Not read by the shown code.
+            /// Not read anywhere.
             /// </summary>
             private bool bomba_not_first_collision = false;
             /// <summary>

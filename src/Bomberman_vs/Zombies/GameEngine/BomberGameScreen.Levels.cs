@@ -483,7 +483,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                 	// Up. Straight right (1, 0) gives 90 + 90 = 180, which is Right. Straight left
                 	// (-1, 0) gives -90 + 90 = 0, which falls to Left. The up-right diagonal
                 	// (0.707, 0.707) gives 45 + 90 = 135 and lands on the Right boundary.
-                	float angle = (float)Math.Atan2((float)leftX, (float)leftY);
+                	float angle = (float)Math.Atan2(leftX, leftY);
                 	angle = MathHelper.ToDegrees(angle) + 90;
                 	if (angle >= 45 && angle < 135)
 					{

@@ -14,20 +14,18 @@ using Bomberman_vs.Zombies.Screens;
 
 using PM;
 
-#region Changes
-
 namespace Bomberman_vs.Zombies.GameEngine
 {
     public partial class BomberGameScreen : PhysicsGameScreen, AnimatedSprite.IBomber
     {
         /// <summary>
-        /// Per-frame screen logic, driven entirely by Consts.GameState. A control_type of 0 means
+        /// Per-frame screen logic, driven entirely by Consts.GameState. A control_type of None means
         /// no stick has been chosen yet, so the player is sent to the control screen first and
         /// Small is stored so this redirect fires only once.
         /// </summary>
         public override void Update()
         {
-            if ((int)Consts.Settings.control_type == 0)
+            if (Consts.Settings.control_type == JSON_Helper.StickType.None)
             {
                 Consts.GameState = GameState.Control_Game;
                 Consts.Settings.control_type = JSON_Helper.StickType.Small;
@@ -67,8 +65,7 @@ namespace Bomberman_vs.Zombies.GameEngine
                             {
                                 music_timer_elapsed = 0;
                                 // Next(0, 5) returns 0 to 4, one value for each case below.
-                                int num = rand.Next(0, 5);
-                                switch (num)
+                                switch (rand.Next(0, 5))
                                 {
                                     case 0:
                                         SoundSwitcherClass.SoundSwitcher.playSound("Back_1", true);
@@ -793,31 +790,31 @@ namespace Bomberman_vs.Zombies.GameEngine
         /// Overloads that pass boxInsideType "none" and a zero Vector2 to the full
         /// GetAnimatedSprite.
         /// </summary>
-        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture, Vector2 bodyPosition)
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTexture, List<Texture2D> displayTexture, Vector2 bodyPosition)
         {
-            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture, bodyPosition, BodyType.Static, true);
+            return GetAnimatedSprite(spriteType, physicTexture, displayTexture, bodyPosition, BodyType.Static, true);
         }
 
-        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture, Vector2 bodyPosition, BodyType bodyType, bool isSensor)
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTexture, List<Texture2D> displayTexture, Vector2 bodyPosition, BodyType bodyType, bool isSensor)
         {
-            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture, bodyPosition, bodyType, isSensor, 0, 0, Category.Cat1, Category.None);
+            return GetAnimatedSprite(spriteType, physicTexture, displayTexture, bodyPosition, bodyType, isSensor, 0, 0, Category.Cat1, Category.None);
         }
 
-        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture,
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTexture, List<Texture2D> displayTexture,
             Vector2 bodyPosition, BodyType bodyType, bool isSensor, float density, float restitution,
             Category CollisionCategory, Category CollideWith)
         {
-            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture,
+            return GetAnimatedSprite(spriteType, physicTexture, displayTexture,
             bodyPosition, bodyType, "none", isSensor, density, restitution,
             new Vector2(0,0),
             CollisionCategory, CollideWith);
         }
 
-        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTextureName, List<Texture2D> displayTexture,
+        private AnimatedSprite GetAnimatedSprite(SpriteType spriteType, Texture2D physicTexture, List<Texture2D> displayTexture,
             Vector2 bodyPosition, BodyType bodyType, string boxInsideType, bool isSensor, float density, float restitution,
            Category CollisionCategory, Category CollideWith)
         {
-            return GetAnimatedSprite(spriteType, physicTextureName, displayTexture,
+            return GetAnimatedSprite(spriteType, physicTexture, displayTexture,
             bodyPosition, bodyType, boxInsideType, isSensor, density, restitution,
             new Vector2(0, 0),
             CollisionCategory, CollideWith);
@@ -826,4 +823,3 @@ namespace Bomberman_vs.Zombies.GameEngine
 
     }
 }
-#endregion
