@@ -649,11 +649,6 @@ using SoundSwitcherClass;
 
                         bomba_move_only_to_next_cell = true;
                     }
-
-                    if (_sprite.spriteType == SpriteType.Bomber)
-                    {
-                        Direction bomber_direction = _sprite.direction;
-                    }
                 }
 
                 // A monster walking over a bonus destroys it and plays the pickup sound.
@@ -3251,7 +3246,7 @@ using SoundSwitcherClass;
             /// blocked. After a monster push (bomba_move_only_to_next_cell) it stops after one
             /// cell.
             /// </summary>
-            private void Bomb_Move(float monster_speed)
+            private void Bomb_Move(float bomb_speed)
             {
                 if (this.objectState == ObjectState.Live)
                 {
@@ -3261,7 +3256,7 @@ using SoundSwitcherClass;
                             if (this.Body.Position.Y > new_position.Y)
                             {
                                 this.Body.Position = new Vector2(new_position.X, this.Body.Position.Y);
-                                this.Body.LinearVelocity = new Vector2(0, -monster_speed);
+                                this.Body.LinearVelocity = new Vector2(0, -bomb_speed);
                             }
                             else
                             {
@@ -3283,7 +3278,7 @@ using SoundSwitcherClass;
                             if (this.Body.Position.Y < new_position.Y)
                             {
                                 this.Body.Position = new Vector2(new_position.X, this.Body.Position.Y);
-                                this.Body.LinearVelocity = new Vector2(0, +monster_speed);
+                                this.Body.LinearVelocity = new Vector2(0, +bomb_speed);
                             }
                             else
                             {
@@ -3305,7 +3300,7 @@ using SoundSwitcherClass;
                             if (this.Body.Position.X < new_position.X)
                             {
                                 this.Body.Position = new Vector2(this.Body.Position.X, new_position.Y);
-                                this.Body.LinearVelocity = new Vector2(+monster_speed, 0);
+                                this.Body.LinearVelocity = new Vector2(+bomb_speed, 0);
                             }
                             else
                             {
@@ -3335,7 +3330,7 @@ using SoundSwitcherClass;
                             if (this.Body.Position.X > new_position.X)
                             {
                                 this.Body.Position = new Vector2(this.Body.Position.X, new_position.Y);
-                                this.Body.LinearVelocity = new Vector2(-monster_speed, 0);
+                                this.Body.LinearVelocity = new Vector2(-bomb_speed, 0);
                             }
                             else
                             {                                
